@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Collections;
 using System.Xml.XPath;
+using System.Security;
 
 namespace WordReminder
 {
@@ -24,21 +25,26 @@ namespace WordReminder
 
 			FileStream fileStream = new FileStream("Config.xml",FileMode.Open,FileAccess.Read);
 			XmlTextReader xmlReader = new XmlTextReader(fileStream);
-			// External DTDs and entities are not resolved while the config is parsed.
-			xmlReader.XmlResolver = null;
-			XPathDocument xpathDocument = new XPathDocument(xmlReader);
-			XPathNavigator xpathNav = xpathDocument.CreateNavigator();
-			XPathNodeIterator xpathNdeIte = xpathNav.Select("/config/*");
-			
-			while(xpathNdeIte.MoveNext())
+			try
 			{
-				// Each child of config becomes one entry keyed by its element name, so a repeated
-				// name makes Add throw.
-				propertyTable.Add(xpathNdeIte.Current.Name,xpathNdeIte.Current.Value);
+				// External DTDs and entities are not resolved while the config is parsed.
+				xmlReader.XmlResolver = null;
+				XPathDocument xpathDocument = new XPathDocument(xmlReader);
+				XPathNavigator xpathNav = xpathDocument.CreateNavigator();
+				XPathNodeIterator xpathNdeIte = xpathNav.Select("/config/*");
+			
+				while(xpathNdeIte.MoveNext())
+				{
+					// Each child of config becomes one entry keyed by its element name, so a repeated
+					// name makes Add throw.
+					propertyTable.Add(xpathNdeIte.Current.Name,xpathNdeIte.Current.Value);
+				}
 			}
-
-			xmlReader.Close();
-			fileStream.Close();
+			finally
+			{
+				xmlReader.Close();
+				fileStream.Close();
+			}
 		}
 
 		//根据名字获取XML中某个属性的值
@@ -123,7 +129,7 @@ namespace WordReminder
 			{
 				// Elements come out in hashtable order, not the order they were read in.
 				sWriter.Write("<"+nodeName+">");
-				sWriter.Write((string)propertyTable[nodeName]);
+				sWriter.Write(SecurityElement.Escape((string)propertyTable[nodeName]));
 				sWriter.WriteLine("</"+nodeName+">");
 			}
 			

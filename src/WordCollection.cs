@@ -3,6 +3,7 @@ using System.Data;
 using System.Xml;
 using System.Xml.XPath;
 using System.Text;
+using System.Security;
 using System.Collections;
 using DictionaryReader;
 
@@ -26,51 +27,57 @@ namespace WordReminder
 			wordsList = new ArrayList();
 
 			XmlTextReader xtr = new XmlTextReader(properties.GetProperty("WordsPath"));
-			xtr.XmlResolver = null;
-			XPathDocument xpathDoc = new XPathDocument(xtr);
-			XPathNavigator xpathNav = xpathDoc.CreateNavigator();
-			XPathNodeIterator xpathIte = xpathNav.Select("/words/item");
-
-			while(xpathIte.MoveNext())
+			try
 			{
-				WordItem wordItem = new WordItem();
-				XPathNodeIterator ite1 = xpathIte.Current.Select("word");
-				while(ite1.MoveNext())
-				{
-					// If an item has several word elements the last one wins; the same holds for
-					// from and language.
-					wordItem.Word = ite1.Current.Value;
-				}
+				xtr.XmlResolver = null;
+				XPathDocument xpathDoc = new XPathDocument(xtr);
+				XPathNavigator xpathNav = xpathDoc.CreateNavigator();
+				XPathNodeIterator xpathIte = xpathNav.Select("/words/item");
 
-				ite1 = xpathIte.Current.Select("from");
-				while(ite1.MoveNext())
+				while(xpathIte.MoveNext())
 				{
-					wordItem.From = ite1.Current.Value;
-				}
+					WordItem wordItem = new WordItem();
+					XPathNodeIterator ite1 = xpathIte.Current.Select("word");
+					while(ite1.MoveNext())
+					{
+						// If an item has several word elements the last one wins; the same holds for
+						// from and language.
+						wordItem.Word = ite1.Current.Value;
+					}
+
+					ite1 = xpathIte.Current.Select("from");
+					while(ite1.MoveNext())
+					{
+						wordItem.From = ite1.Current.Value;
+					}
 				
-				ite1 = xpathIte.Current.Select("language");
-				while(ite1.MoveNext())
-				{
-					wordItem.Language = ite1.Current.Value;
+					ite1 = xpathIte.Current.Select("language");
+					while(ite1.MoveNext())
+					{
+						wordItem.Language = ite1.Current.Value;
+					}
+
+					//存储释义
+					XPathNodeIterator meanIte = xpathIte.Current.Select("meanings/mean");
+					ArrayList array = new ArrayList();
+					while(meanIte.MoveNext())
+					{
+						array.Add(meanIte.Current.Value);
+					}
+					// An item without meanings gets an empty array, not null.
+					wordItem.Explainations = (string[])array.ToArray(typeof(string));
+
+					wordsList.Add(wordItem);
 				}
 
-				//存储释义
-				XPathNodeIterator meanIte = xpathIte.Current.Select("meanings/mean");
-				ArrayList array = new ArrayList();
-				while(meanIte.MoveNext())
-				{
-					array.Add(meanIte.Current.Value);
-				}
-				// An item without meanings gets an empty array, not null.
-				wordItem.Explainations = (string[])array.ToArray(typeof(string));
-
-				wordsList.Add(wordItem);
+				xpathIte = null;
+				xpathNav = null;
+				xpathDoc = null;
 			}
-
-			xpathIte = null;
-			xpathNav = null;
-			xpathDoc = null;
-			xtr.Close();
+			finally
+			{
+				xtr.Close();
+			}
 		}
 	
 		/// <summary>
@@ -82,9 +89,15 @@ namespace WordReminder
 			XmlTextReader xtr = new XmlTextReader(properties.GetProperty("WordsPath"));   
 			xtr.XmlResolver = null;
 			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.Load(xtr);
-			// The reader is closed before Save writes back to the same path.
-			xtr.Close();
+			try
+			{
+				xmlDoc.Load(xtr);
+			}
+			finally
+			{
+				// The reader is closed before Save writes back to the same path.
+				xtr.Close();
+			}
 
 			XmlNode root;
 		
@@ -95,15 +108,15 @@ namespace WordReminder
 			
 			// Load finds children by name, so this element order need not match existing items.
 			newItemContent.Append("<word>");
-			newItemContent.Append(item.Word);
+			newItemContent.Append(SecurityElement.Escape(item.Word));
 			newItemContent.Append("</word>");
 
 			newItemContent.Append("<language>");
-			newItemContent.Append(item.Language);
+			newItemContent.Append(SecurityElement.Escape(item.Language));
 			newItemContent.Append("</language>");
 
 			newItemContent.Append("<from>");
-			newItemContent.Append(item.From);
+			newItemContent.Append(SecurityElement.Escape(item.From));
 			newItemContent.Append("</from>");
 
 			newItemContent.Append("<meanings>");
@@ -111,7 +124,7 @@ namespace WordReminder
 			foreach(string s in item.Explainations)
 			{
 				newItemContent.Append("<mean>");
-				newItemContent.Append(s);
+				newItemContent.Append(SecurityElement.Escape(s));
 				newItemContent.Append("</mean>");
 			}
 			

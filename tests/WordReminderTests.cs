@@ -63,13 +63,13 @@ namespace WordReminder.Tests
 		{
 			Properties pros = Config("<A>1</A><B>2</B>");
 			pros.SetProperty("A", "3");
-			pros.SetProperty("C", "4");
+			pros.SetProperty("C", "a&b<c");
 			pros.SaveProperty();
 
 			pros = new Properties();
 			Assert.Equal("3", pros.GetProperty("A"));
 			Assert.Equal("2", pros.GetProperty("B"));
-			Assert.Equal("4", pros.GetProperty("C"));
+			Assert.Equal("a&b<c", pros.GetProperty("C"));
 		}
 
 		[Fact]
@@ -93,13 +93,13 @@ namespace WordReminder.Tests
 		{
 			WordCollection words = Notebook("");
 			words.AddNewWord(Item("apple", "a fruit"));
-			words.AddNewWord(Item("tree", "a plant", "wood"));
+			words.AddNewWord(Item("R&D", "a <b>plant</b>", "wood & c"));
 
 			words = new WordCollection(new Properties());
 			words.Load();
-			Assert.Equal(new[] { "apple", "tree" }, words.getWords());
+			Assert.Equal(new[] { "apple", "R&D" }, words.getWords());
 			Assert.Equal(new[] { "a fruit" }, words.getItem(0).Explainations);
-			Assert.Equal(new[] { "a plant", "wood" }, words.getItem(1).Explainations);
+			Assert.Equal(new[] { "a <b>plant</b>", "wood & c" }, words.getItem(1).Explainations);
 		}
 
 		[Fact]
